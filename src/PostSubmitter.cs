@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.IO;
+using System.Net;
+using System.Text;
 
 namespace ZENVONO.WEBLIB
 {
@@ -16,6 +19,31 @@ namespace ZENVONO.WEBLIB
     }
 
     public delegate void WebPostEventHandler(object o, WebPostEventEventArgs e);
+
+    public class PostSubmitter
+    {
+        public enum PostTypeEnum { Post }
+
+        public PostTypeEnum Type = PostTypeEnum.Post;
+
+        public PostSubmitter(string strURL)
+        {
+        }
+
+        // Sends the values as given, without encoding them again; errors reach the caller.
+        public string PostData(string strURL, string strPostValues)
+        {
+            WebRequest objRequest = WebRequest.Create(strURL);
+            objRequest.Method = "POST";
+            objRequest.ContentType = "application/x-www-form-urlencoded";
+            byte[] bytData = Encoding.UTF8.GetBytes(strPostValues);
+            using (Stream objStream = objRequest.GetRequestStream())
+                objStream.Write(bytData, 0, bytData.Length);
+            using (WebResponse objResponse = objRequest.GetResponse())
+            using (StreamReader objReader = new StreamReader(objResponse.GetResponseStream()))
+                return objReader.ReadToEnd();
+        }
+    }
 
     public class clsWebPostJobs
     {

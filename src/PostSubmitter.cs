@@ -70,9 +70,9 @@ namespace ZENVONO.WEBLIB
 
                 string strPostValues = "";
                 // Hashtable order is not defined, so fields may appear in any order. Keys and
-                // values are joined as given; a null value throws and its message is returned.
+                // values are URL-encoded; a null value throws and its message is returned.
                 foreach (System.Collections.DictionaryEntry pair in hshValues)
-                    strPostValues += pair.Key.ToString() + "=" + pair.Value.ToString() + "&";
+                    strPostValues += WebUtility.UrlEncode(pair.Key.ToString()) + "=" + WebUtility.UrlEncode(pair.Value.ToString()) + "&";
                 // Only the trailing separator is removed; an empty table posts an empty string.
                 if (strPostValues.EndsWith("&")) //strip last & if existing
                     strPostValues = strPostValues.Remove(strPostValues.Length - 1, 1);

@@ -38,6 +38,7 @@ public class PostTests
         string strReply = objJobs.PostFormDataToWebPage(strURL, new Hashtable { { "a", "1" }, { "b", "2" } });
         Assert.Contains(strReply, new[] { strPost + "a=1&b=2", strPost + "b=2&a=1" });
         Assert.Equal(strPost, objJobs.PostFormDataToWebPage(strURL, new Hashtable()));
+        Assert.Equal(strPost + "a=1+%26+b%3D%C3%B8", objJobs.PostFormDataToWebPage(strURL, new Hashtable { { "a", "1 & b=ø" } }));
     }
 
     [Fact]
